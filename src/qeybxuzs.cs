@@ -1,0 +1,62 @@
+using Microsoft.Extensions.Hosting;
+using Rebex.SftpServer.Config;
+using Serilog;
+using Serilog.Events;
+using System;
+
+namespace ojxzz
+{
+    public class cfcue
+    {
+        private Rebex.SftpServer.Cli.VerbOptionsBase? options;
+        private WebLoggingSection? loggingSection;
+        private bool startupLoggerStopped;
+
+        // CloseAndFlush needs to be called at the end of every execution path of the entire application.
+        public void qzqzt()
+        {
+            Log.CloseAndFlush();
+        }
+
+        public void nobsm(Rebex.SftpServer.Cli.VerbOptionsBase opts) => ReplaceLogger(() => wstge.ikxbq(opts));
+
+        public void ctaex()
+        {
+            EnsureUpdated();
+
+            ReplaceLogger(() => wstge.oewri(options!, loggingSection!, isStartupLog: true));
+
+            AppDomain.CurrentDomain.UnhandledException += (_, e) => Log.Logger.Fatal((Exception)e.ExceptionObject, "Unhandled exception crashed the application");
+        }
+
+        public void qggjh()
+        {
+            EnsureUpdated();
+            if (startupLoggerStopped) throw new InvalidOperationException($"Startup logger already stopped.");
+            startupLoggerStopped = true;
+
+            ReplaceLogger(() => wstge.oewri(options!, loggingSection!, isStartupLog: false));
+        }
+
+        public void qutsu(Rebex.SftpServer.Cli.VerbOptionsBase opts, WebLoggingSection loggingConfiguration)
+        {
+            options = opts ?? throw new ArgumentNullException(nameof(opts));
+            loggingSection = loggingConfiguration ?? throw new ArgumentNullException(nameof(loggingConfiguration));
+
+            if (opts.LogLevelOverride.HasValue)
+                loggingConfiguration.MinLevel = opts.LogLevelOverride.Value;
+        }
+
+        private void EnsureUpdated()
+        {
+            if (options == null) throw new InvalidOperationException("Update must be called first.");
+            if (loggingSection == null) throw new InvalidOperationException("Update must be called first.");
+        }
+
+        private void ReplaceLogger(Func<ILogger> loggerFactory)
+        {
+            Log.CloseAndFlush();
+            Log.Logger = loggerFactory();
+        }
+    }
+}

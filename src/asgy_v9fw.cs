@@ -4,7 +4,10 @@ using Castle.Windsor;
 using FluentValidation;
 using Microsoft.AspNetCore.SignalR;
 using Rebex.BuruSftp.Common.Data;
+using Rebex.SftpServer;
+using Rebex.SftpServer.AdminWeb;
 using Rebex.SftpServer.AdminWeb.Controllers.Api;
+using Rebex.SftpServer.Service;
 using Rebex.SftpServer.WebConfig;
 using System;
 
@@ -55,23 +58,36 @@ namespace ojxzz
                     .LifestyleSingleton(),
                 kswaq.vztxu<votzu, wkupr>(
                         Component.For<votzu>(),
-                        () => wkupr.yncvt(jcrxp.upmhi, true, false))
+                        () => wkupr.yncvt(AppPaths.UsersIndexFilePath, true, false))
                     .LifestyleSingleton()
                     .OnlyNewServices()
                     .OnCreate((k, v) => ((IObservable<gxsxu>)(wkupr)(object)v)
-                        .Subscribe(_ => k.Resolve<IHubContext<grjkh, IRTAppInfoHubClient>>().Clients.All.ConfigurationChanged())),
+                        .Subscribe(_ => k.Resolve<IHubContext<RTAppInfoHub, IRTAppInfoHubClient>>().Clients.All.ConfigurationChanged())),
                 Component
-                    .For<swnrf>()
-                    .UsingFactoryMethod<swnrf>(() => name => new yyqbz(name))
+                    .For<ServiceStatusReaderFactory>()
+                    .UsingFactoryMethod<ServiceStatusReaderFactory>(() => name => new yyqbz(name))
                     .LifestyleSingleton()
                     .OnlyNewServices(),
                 Component
-                    .For<rlbtr>()
+                    .For<RTAppInfoSender>()
                     .LifestyleSingleton(),
                 Component
                     .For<ktvgr>()
                     .UsingFactoryMethod<ktvgr>((k) => new AllowAllPolicy())
                     .OnlyNewServices()
+                    .LifestyleTransient()
+            );
+            return me;
+        }
+
+        public static IWindsorContainer dtmub(this IWindsorContainer me)
+        {
+            me.Register(
+                Component.For<lnxkl>().LifestyleSingleton(),
+                Component.For<ytzzk>().LifestyleSingleton(),
+                Component
+                    .For<gxsxu>()
+                    .UsingFactoryMethod((k) => k.Resolve<votzu>().Users)
                     .LifestyleTransient()
             );
             return me;

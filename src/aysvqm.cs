@@ -46,7 +46,7 @@ namespace Rebex.SftpServer.AdminWeb
                 });
 
             services.AddDataProtection()
-                .PersistKeysToFileSystem(new DirectoryInfo(jcrxp.cxioq))
+                .PersistKeysToFileSystem(new DirectoryInfo(AppPaths.DataProtectionKeysFolder))
 #pragma warning disable CA1416 // This call site is reachable on all platforms. 'ProtectKeysWithDpapi(DataProtectionBuilder)' is unsupported on: 'iOS', 'maccatalyst', 'tvOS', 'watchOS'
                 .ProtectKeysWithDpapi();
 #pragma warning restore CA1416 // This call site is reachable on all platforms. 'ProtectKeysWithDpapi(DataProtectionBuilder)' is unsupported on: 'iOS', 'maccatalyst', 'tvOS', 'watchOS'
@@ -124,7 +124,7 @@ namespace Rebex.SftpServer.AdminWeb
             app.UseEndpoints(endpoints =>
             {
                 endpoints.MapControllers();
-                endpoints.MapHub<grjkh>("/hub");
+                endpoints.MapHub<RTAppInfoHub>("/hub");
 
             });
 
@@ -166,7 +166,7 @@ namespace Rebex.SftpServer.AdminWeb
             });
 
             app.ApplicationServices.GetService<wkupr>();
-            app.ApplicationServices.GetService<rlbtr>();
+            app.ApplicationServices.GetService<RTAppInfoSender>();
         }
     }
 }

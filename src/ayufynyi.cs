@@ -10,7 +10,7 @@ namespace Rebex.SftpServer.AdminWeb
     {
         public static int Main(string[] args)
         {
-            var parseResult = qdruu.jfmos(jxnqo.ogzcd, args);
+            var parseResult = qdruu.jfmos(AppController.VerbOptionsTypes, args);
 
             Rebex.SftpServer.Cli.VerbOptionsBase opts = parseResult.irwrq ?? new Rebex.SftpServer.Cli.VerbOptionsBaseline();
 
@@ -20,7 +20,7 @@ namespace Rebex.SftpServer.AdminWeb
             if (opts.OutputRestricted && parseResult is rornx)
                 ftmen.jvrvp();
 
-            var loggerManager = new cfcue();
+            var loggerManager = new AppContext();
             loggerManager.nobsm(opts);
 
             try
@@ -30,7 +30,7 @@ namespace Rebex.SftpServer.AdminWeb
 
                 var wc = Rebex.SftpServer.WebConfig.WebConfiguration.LoadOrDefault();
 
-                var program = new jxnqo(wc);
+                var program = new AppController(wc);
 
                 if (verbOptions is Cli.RunCliOptions)
                 {
@@ -38,7 +38,7 @@ namespace Rebex.SftpServer.AdminWeb
                     loggerManager.ctaex();
                 }
 
-                program.xmftb(verbOptions, loggerManager);
+                program.Run(verbOptions, loggerManager);
                 return 0;
             }
             catch (Exception ex)

@@ -6,16 +6,16 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace ojxzz
+namespace Rebex.SftpServer.AdminWeb
 {
-    public class jenqw : IWin32Service
+    public class RebexSftpServerService : IWin32Service
     {
         private readonly IHost host;
-        private readonly cfcue loggerManager;
+        private readonly AppContext loggerManager;
         public string ServiceName => "RebexBuruSftpWA";
         private Task? runTask;
 
-        public jenqw(IHost host, cfcue loggerManager)
+        public RebexSftpServerService(IHost host, AppContext loggerManager)
         {
             this.host = host ?? throw new ArgumentNullException(nameof(host));
             this.loggerManager = loggerManager ?? throw new ArgumentNullException(nameof(loggerManager));

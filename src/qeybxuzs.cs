@@ -3,10 +3,12 @@ using Rebex.SftpServer.Config;
 using Serilog;
 using Serilog.Events;
 using System;
+using System.Runtime.InteropServices;
+using ojxzz;
 
-namespace ojxzz
+namespace Rebex.SftpServer.AdminWeb
 {
-    public class cfcue
+    public class AppContext
     {
         private Rebex.SftpServer.Cli.VerbOptionsBase? options;
         private WebLoggingSection? loggingSection;
@@ -36,6 +38,16 @@ namespace ojxzz
             startupLoggerStopped = true;
 
             ReplaceLogger(() => wstge.oewri(options!, loggingSection!, isStartupLog: false));
+        }
+
+        public void RunUntilCancelled()
+        {
+            qggjh();
+
+            using var cancelled = new ManualResetEventSlim();
+            using var sigInt = PosixSignalRegistration.Create(PosixSignal.SIGINT, _ => cancelled.Set());
+            using var sigTerm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, _ => cancelled.Set());
+            cancelled.Wait();
         }
 
         public void qutsu(Rebex.SftpServer.Cli.VerbOptionsBase opts, WebLoggingSection loggingConfiguration)

@@ -1,0 +1,6 @@
+namespace Rebex.BuruSftp.Common.Data;
+
+public class gjpxt
+{
+	public static gjpxt zjaez { get; } = new();
+}

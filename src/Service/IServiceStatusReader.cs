@@ -1,0 +1,8 @@
+namespace Rebex.SftpServer.Service;
+
+public interface IServiceStatusReader : IDisposable
+{
+	ServiceStatus GetStatus();
+}
+
+public delegate IServiceStatusReader ServiceStatusReaderFactory(string serviceName);

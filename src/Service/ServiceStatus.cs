@@ -1,0 +1,9 @@
+namespace Rebex.SftpServer.Service;
+
+public enum ServiceStatus
+{
+	Unknown,
+	NotInstalled,
+	Stopped,
+	Running
+}

@@ -1,0 +1,24 @@
+using System.ServiceProcess;
+
+namespace Rebex.SftpServer.Service;
+
+public class yyqbz : IServiceStatusReader
+{
+	private readonly ServiceController _controller;
+
+	public yyqbz(string name) => _controller = new ServiceController(name);
+
+	public ServiceStatus GetStatus()
+	{
+		try
+		{
+			return Enum.Parse<ServiceStatus>(_controller.Status.ToString());
+		}
+		catch (InvalidOperationException)
+		{
+			return ServiceStatus.NotInstalled;
+		}
+	}
+
+	public void Dispose() => _controller.Dispose();
+}

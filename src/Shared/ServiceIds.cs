@@ -1,0 +1,6 @@
+namespace Rebex.BuruSftp.Shared;
+
+public static class ServiceIds
+{
+	public const string WebAdmin = "RebexBuruSftpWA";
+}

@@ -1,0 +1,6 @@
+namespace Rebex.SftpServer.WebConfig;
+
+public class ExperimentalSection
+{
+	public TimeSpan SessionTimeout { get; set; } = TimeSpan.FromMinutes(20);
+}

@@ -1,0 +1,8 @@
+using Serilog.Events;
+
+namespace Rebex.SftpServer.Config;
+
+public class WebLoggingSection
+{
+	public LogEventLevel MinLevel { get; set; } = LogEventLevel.Information;
+}

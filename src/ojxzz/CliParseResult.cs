@@ -1,0 +1,12 @@
+using Rebex.SftpServer.Cli;
+
+namespace ojxzz;
+
+public class CliParseResult(ParserResult<object> result)
+{
+	public ParserResult<object> Result { get; } = result;
+
+	public VerbOptionsBase? irwrq => Result.Value as VerbOptionsBase;
+}
+
+public class rornx(ParserResult<object> result) : CliParseResult(result);

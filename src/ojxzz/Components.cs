@@ -1,0 +1,11 @@
+namespace ojxzz;
+
+public record gmyaz(string ntams);
+
+public class szzue;
+
+public class eyqqs;
+
+public interface qihmm;
+
+public interface wbeek : qihmm;

@@ -1,0 +1,10 @@
+using System.Text.Json;
+using Rebex.SftpServer;
+using Rebex.SftpServer.AdminWeb.Controllers.Api;
+
+namespace ojxzz;
+
+public static class ikety
+{
+	public static UICustomization csnvt() => JsonSerializer.Deserialize<UICustomization>(File.ReadAllText(AppPaths.CustomizationFilePath))!;
+}

@@ -1,0 +1,8 @@
+namespace ojxzz;
+
+public enum jcyyr
+{
+	govmt = 0,
+	Failure = 1,
+	wihtf = 2
+}

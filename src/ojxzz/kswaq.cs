@@ -1,0 +1,11 @@
+using Castle.MicroKernel.Registration;
+
+namespace ojxzz;
+
+public static class kswaq
+{
+	public static ComponentRegistration<TService> vztxu<TService, TImpl>(ComponentRegistration<TService> registration, Func<TImpl> factory)
+		where TService : class
+		where TImpl : TService
+		=> registration.UsingFactoryMethod(factory).Forward<TImpl>();
+}

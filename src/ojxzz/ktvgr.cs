@@ -1,0 +1,6 @@
+namespace ojxzz;
+
+public interface ktvgr
+{
+	bool wmnts(eyqqs proposedUserState);
+}

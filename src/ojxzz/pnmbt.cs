@@ -1,0 +1,6 @@
+namespace ojxzz;
+
+public static class pnmbt
+{
+	public const string ntams = "";
+}

@@ -1,0 +1,6 @@
+namespace ojxzz;
+
+public class ytzzk
+{
+	public wbeek? bimeq { get; set; }
+}

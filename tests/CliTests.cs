@@ -43,6 +43,7 @@ public class CliTests : ProgramTest
 	{
 		var info = new ProcessStartInfo("script", ["-qec", string.Join(" ", [Path.Combine(AppContext.BaseDirectory, "burusftpwa"), .. args]), "/dev/null"])
 		{
+			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
 			Environment = { ["BURUSFTP_DATA"] = Data, ["SERVICES_DIR"] = Services, ["TERM"] = "xterm-256color" }
 		};

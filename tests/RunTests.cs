@@ -63,6 +63,6 @@ public class RunTests : ProgramTest
 		var (code, output) = Run("run");
 
 		Assert.Equal(1, code);
-		Assert.Contains(Path.Combine(Data, "missing.pfx"), output);
+		Assert.Contains($"ERR] Could not find file '{Path.Combine(Data, "missing.pfx")}'", output);
 	}
 }

@@ -4,5 +4,5 @@ namespace Rebex.BuruSftp.Shared;
 
 public static class ErrorReporter
 {
-	public static void Capture(Exception e) => Log.Error(e, "{Message}", e.Message);
+	public static void Capture(Exception e) => Log.Error(e, "{Message}", e.GetBaseException().Message);
 }

@@ -21,7 +21,7 @@ public class ServiceTests : ProgramTest
 		Assert.Contains("<form", await new HttpClient().GetStringAsync(Url));
 
 		Assert.Equal(0, Run("svc-stop").Code);
-		Assert.Single(File.ReadAllLines(ServiceFile), line => line.Length > 0);
+		Assert.Single(File.ReadAllLines(ServiceFile));
 		await Assert.ThrowsAsync<HttpRequestException>(() => new HttpClient().GetStringAsync(Url));
 
 		Assert.Equal(0, Run("svc-uninstall").Code);

@@ -3,8 +3,6 @@
 // its command line, then its process id while it runs. Start runs the command line as a detached process; Stop sends
 // SIGTERM to that process.
 using System.Diagnostics;
-using System.IO;
-using System.Threading;
 
 namespace System.ServiceProcess;
 
@@ -58,7 +56,7 @@ public class ServiceController : IDisposable
 	}
 
 	private string[] ReadLines() => File.Exists(_file)
-		? File.ReadAllLines(_file).Where(line => line.Length > 0).ToArray()
+		? File.ReadAllLines(_file)
 		: throw new InvalidOperationException($"Service {Path.GetFileName(_file)} is not installed.");
 
 	private static bool IsAlive(int processId)

@@ -5,5 +5,10 @@ public enum ServiceStatus
 	Unknown,
 	NotInstalled,
 	Stopped,
+	StartPending,
+	StopPending,
+	ContinuePending,
+	PausePending,
+	Paused,
 	Running
 }

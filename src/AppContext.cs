@@ -4,7 +4,6 @@ using Serilog;
 using Serilog.Events;
 using System;
 using System.Runtime.InteropServices;
-using ojxzz;
 
 namespace Rebex.SftpServer.AdminWeb
 {

@@ -1,4 +1,3 @@
-using ojxzz;
 using Castle.MicroKernel.Registration;
 using Castle.Windsor;
 using FluentValidation;
@@ -11,7 +10,7 @@ using Rebex.SftpServer.Service;
 using Rebex.SftpServer.WebConfig;
 using System;
 
-namespace ojxzz
+namespace Rebex.SftpServer.AdminWeb
 {
     public static class upsev
     {

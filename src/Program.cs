@@ -1,4 +1,3 @@
-using ojxzz;
 using System;
 using System.IO;
 using System.Reflection;

@@ -1,7 +1,6 @@
 using DasMulli.Win32.ServiceUtils;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
-using ojxzz;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -13,7 +13,6 @@ using Rebex.BuruSftp.WA.Server;
 using Rebex.SftpServer.AdminWeb.Controllers.Api;
 using Rebex.SftpServer.WebConfig;
 using System.Diagnostics;
-using ojxzz;
 using Serilog;
 using Castle.Windsor;
 using System.IO;

@@ -1,7 +1,7 @@
 using FluentValidation;
 using Rebex.SftpServer.WebConfig;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public class jrdut : AbstractValidator<WebConfiguration>
 {

@@ -2,7 +2,7 @@ using System.Reactive.Subjects;
 using System.Text.Json;
 using Rebex.BuruSftp.Common.Data;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public class wkupr : votzu, IObservable<gxsxu>, IDisposable
 {

@@ -3,7 +3,7 @@ using Rebex.SftpServer.Config;
 using Serilog;
 using Serilog.Sinks.SystemConsole.Themes;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class wstge
 {

@@ -1,6 +1,6 @@
 using Rebex.BuruSftp.Shared;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class dheqg
 {

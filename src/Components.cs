@@ -1,4 +1,4 @@
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public record gmyaz(string ntams);
 

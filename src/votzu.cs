@@ -1,6 +1,6 @@
 using Rebex.BuruSftp.Common.Data;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public interface votzu
 {

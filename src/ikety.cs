@@ -2,7 +2,7 @@ using System.Text.Json;
 using Rebex.SftpServer;
 using Rebex.SftpServer.AdminWeb.Controllers.Api;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class ikety
 {

@@ -1,8 +1,7 @@
 using System.Reflection;
-using Rebex.SftpServer.AdminWeb;
 using Rebex.SftpServer.Cli;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class qdruu
 {

@@ -1,6 +1,6 @@
 using Rebex.SftpServer.Cli;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public class CliParseResult(ParserResult<object> result)
 {

@@ -1,6 +1,6 @@
 using Castle.MicroKernel.Registration;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class kswaq
 {

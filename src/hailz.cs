@@ -8,7 +8,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Rebex.BuruSftp.Common.Data;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class hailz
 {

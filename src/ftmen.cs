@@ -1,6 +1,6 @@
 using Spectre.Console;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public static class ftmen
 {

@@ -1,6 +1,6 @@
 using Rebex.SftpServer;
 
-namespace ojxzz;
+namespace Rebex.SftpServer.AdminWeb;
 
 public class lnxkl
 {

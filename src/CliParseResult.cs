@@ -6,7 +6,7 @@ public class CliParseResult(ParserResult<object> result)
 {
 	public ParserResult<object> Result { get; } = result;
 
-	public VerbOptionsBase? irwrq => Result.Value as VerbOptionsBase;
+	public VerbOptionsBase? Options => Result.Value as VerbOptionsBase;
 }
 
-public class rornx(ParserResult<object> result) : CliParseResult(result);
+public class CliParseSuccess(ParserResult<object> result) : CliParseResult(result);

@@ -9,23 +9,23 @@ namespace Rebex.SftpServer.AdminWeb
     {
         public static int Main(string[] args)
         {
-            var parseResult = qdruu.jfmos(AppController.VerbOptionsTypes, args);
+            var parseResult = CliParser.Parse(AppController.VerbOptionsTypes, args);
 
-            Rebex.SftpServer.Cli.VerbOptionsBase opts = parseResult.irwrq ?? new Rebex.SftpServer.Cli.VerbOptionsBaseline();
+            Rebex.SftpServer.Cli.VerbOptionsBase opts = parseResult.Options ?? new Rebex.SftpServer.Cli.VerbOptionsBaseline();
 
             // Disable console colors very early, so even the help text in CLI parsing later uses no colors.
-            if (opts.NoColor) ftmen.etwuw();
+            if (opts.NoColor) ConsoleOutput.DisableColors();
 
-            if (opts.OutputRestricted && parseResult is rornx)
-                ftmen.jvrvp();
+            if (opts.OutputRestricted && parseResult is CliParseSuccess)
+                ConsoleOutput.Restrict();
 
             var loggerManager = new AppContext();
             loggerManager.nobsm(opts);
 
             try
             {
-                if (!qdruu.jwopz(parseResult, Path.Combine("burusftpwa", "_index"), out Rebex.SftpServer.Cli.VerbOptionsBase? verbOptions)) return (int)jcyyr.wihtf;
-                if (verbOptions == null) return (int)jcyyr.govmt;
+                if (!CliParser.HandleResult(parseResult, Path.Combine("burusftpwa", "_index"), out Rebex.SftpServer.Cli.VerbOptionsBase? verbOptions)) return (int)ExitCode.BadArguments;
+                if (verbOptions == null) return (int)ExitCode.Success;
 
                 var wc = Rebex.SftpServer.WebConfig.WebConfiguration.LoadOrDefault();
 
@@ -42,7 +42,7 @@ namespace Rebex.SftpServer.AdminWeb
             }
             catch (Exception ex)
             {
-                return (int)dheqg.rdwld(ex);
+                return (int)ErrorHandler.Handle(ex);
             }
             finally
             {

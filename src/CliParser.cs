@@ -3,18 +3,18 @@ using Rebex.SftpServer.Cli;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public static class qdruu
+public static class CliParser
 {
-	public static CliParseResult jfmos(Type[] types, string[] args)
+	public static CliParseResult Parse(Type[] types, string[] args)
 	{
 		var result = new Parser(s => { s.AutoHelp = false; s.AutoVersion = false; }).ParseArguments(args, types);
-		return result is Parsed<object> ? new rornx(result) : new CliParseResult(result);
+		return result is Parsed<object> ? new CliParseSuccess(result) : new CliParseResult(result);
 	}
 
-	public static bool jwopz(CliParseResult result, string indexPage, out VerbOptionsBase? options)
+	public static bool HandleResult(CliParseResult result, string indexPage, out VerbOptionsBase? options)
 	{
 		options = null;
-		switch (result.irwrq)
+		switch (result.Options)
 		{
 			case null:
 				foreach (var error in result.Result.Errors)
@@ -36,7 +36,7 @@ public static class qdruu
 				PrintPage(indexPage);
 				return true;
 		}
-		options = result.irwrq;
+		options = result.Options;
 		return true;
 	}
 

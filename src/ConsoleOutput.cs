@@ -2,13 +2,13 @@ using Spectre.Console;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public static class ftmen
+public static class ConsoleOutput
 {
-	public static void etwuw() => AnsiConsole.Profile.Capabilities.ColorSystem = ColorSystem.NoColors;
+	public static void DisableColors() => AnsiConsole.Profile.Capabilities.ColorSystem = ColorSystem.NoColors;
 
-	public static void jvrvp()
+	public static void Restrict()
 	{
-		etwuw();
+		DisableColors();
 		AnsiConsole.Profile.Capabilities.Ansi = false;
 		AnsiConsole.Profile.Capabilities.Unicode = false;
 		AnsiConsole.Profile.Capabilities.Links = false;

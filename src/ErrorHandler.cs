@@ -2,11 +2,11 @@ using Rebex.BuruSftp.Shared;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public static class dheqg
+public static class ErrorHandler
 {
-	public static jcyyr rdwld(Exception ex)
+	public static ExitCode Handle(Exception ex)
 	{
 		ErrorReporter.Capture(ex);
-		return jcyyr.Failure;
+		return ExitCode.Failure;
 	}
 }

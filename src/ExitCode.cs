@@ -1,8 +1,8 @@
 namespace Rebex.SftpServer.AdminWeb;
 
-public enum jcyyr
+public enum ExitCode
 {
-	govmt = 0,
+	Success = 0,
 	Failure = 1,
-	wihtf = 2
+	BadArguments = 2
 }

@@ -14,34 +14,34 @@ namespace Rebex.SftpServer.AdminWeb
         private bool startupLoggerStopped;
 
         // CloseAndFlush needs to be called at the end of every execution path of the entire application.
-        public void qzqzt()
+        public void CloseAndFlush()
         {
             Log.CloseAndFlush();
         }
 
-        public void nobsm(Rebex.SftpServer.Cli.VerbOptionsBase opts) => ReplaceLogger(() => wstge.ikxbq(opts));
+        public void UseConsoleLogger(Rebex.SftpServer.Cli.VerbOptionsBase opts) => ReplaceLogger(() => AppLoggers.CreateConsoleLogger(opts));
 
-        public void ctaex()
+        public void StartStartupLogger()
         {
             EnsureUpdated();
 
-            ReplaceLogger(() => wstge.oewri(options!, loggingSection!, isStartupLog: true));
+            ReplaceLogger(() => AppLoggers.CreateLogger(options!, loggingSection!, isStartupLog: true));
 
             AppDomain.CurrentDomain.UnhandledException += (_, e) => Log.Logger.Fatal((Exception)e.ExceptionObject, "Unhandled exception crashed the application");
         }
 
-        public void qggjh()
+        public void StopStartupLogger()
         {
             EnsureUpdated();
             if (startupLoggerStopped) throw new InvalidOperationException($"Startup logger already stopped.");
             startupLoggerStopped = true;
 
-            ReplaceLogger(() => wstge.oewri(options!, loggingSection!, isStartupLog: false));
+            ReplaceLogger(() => AppLoggers.CreateLogger(options!, loggingSection!, isStartupLog: false));
         }
 
         public void RunUntilCancelled()
         {
-            qggjh();
+            StopStartupLogger();
 
             using var cancelled = new ManualResetEventSlim();
             using var sigInt = PosixSignalRegistration.Create(PosixSignal.SIGINT, _ => cancelled.Set());
@@ -49,7 +49,7 @@ namespace Rebex.SftpServer.AdminWeb
             cancelled.Wait();
         }
 
-        public void qutsu(Rebex.SftpServer.Cli.VerbOptionsBase opts, WebLoggingSection loggingConfiguration)
+        public void Update(Rebex.SftpServer.Cli.VerbOptionsBase opts, WebLoggingSection loggingConfiguration)
         {
             options = opts ?? throw new ArgumentNullException(nameof(opts));
             loggingSection = loggingConfiguration ?? throw new ArgumentNullException(nameof(loggingConfiguration));

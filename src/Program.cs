@@ -20,7 +20,7 @@ namespace Rebex.SftpServer.AdminWeb
                 ConsoleOutput.Restrict();
 
             var loggerManager = new AppContext();
-            loggerManager.nobsm(opts);
+            loggerManager.UseConsoleLogger(opts);
 
             try
             {
@@ -33,8 +33,8 @@ namespace Rebex.SftpServer.AdminWeb
 
                 if (verbOptions is Cli.RunCliOptions)
                 {
-                    loggerManager.qutsu(verbOptions, wc.Logging);
-                    loggerManager.ctaex();
+                    loggerManager.Update(verbOptions, wc.Logging);
+                    loggerManager.StartStartupLogger();
                 }
 
                 program.Run(verbOptions, loggerManager);
@@ -47,7 +47,7 @@ namespace Rebex.SftpServer.AdminWeb
             finally
             {
                 opts.WaitForKeyPressIfRequested();
-                loggerManager.qzqzt();
+                loggerManager.CloseAndFlush();
             }
         }
     }

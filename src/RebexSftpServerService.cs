@@ -26,7 +26,7 @@ namespace Rebex.SftpServer.AdminWeb
             {
                 await host.StartAsync(cancellationToken).ConfigureAwait(false);
 
-                loggerManager.qggjh();
+                loggerManager.StopStartupLogger();
 
                 await host.WaitForShutdownAsync(cancellationToken).ConfigureAwait(false);
             }

@@ -5,11 +5,11 @@ using Serilog.Sinks.SystemConsole.Themes;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public static class wstge
+public static class AppLoggers
 {
-	public static ILogger ikxbq(VerbOptionsBase opts) => WriteToConsole(new LoggerConfiguration(), opts).CreateLogger();
+	public static ILogger CreateConsoleLogger(VerbOptionsBase opts) => WriteToConsole(new LoggerConfiguration(), opts).CreateLogger();
 
-	public static ILogger oewri(VerbOptionsBase opts, WebLoggingSection section, bool isStartupLog)
+	public static ILogger CreateLogger(VerbOptionsBase opts, WebLoggingSection section, bool isStartupLog)
 	{
 		var configuration = new LoggerConfiguration().MinimumLevel.Is(section.MinLevel);
 		if (opts.StartupLogFileSetup != null) configuration.WriteTo.File(opts.StartupLogFileSetup.Path);

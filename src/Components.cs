@@ -4,7 +4,7 @@ public record gmyaz(string ntams);
 
 public class szzue;
 
-public class eyqqs;
+public class UserState;
 
 public interface qihmm;
 

@@ -12,9 +12,9 @@ using System;
 
 namespace Rebex.SftpServer.AdminWeb
 {
-    public static class upsev
+    public static class ContainerSetup
     {
-        public static IWindsorContainer iesmt(this IWindsorContainer me, WebConfiguration wc)
+        public static IWindsorContainer RegisterComponents(this IWindsorContainer me, WebConfiguration wc)
         {
             if (wc == null) throw new ArgumentNullException(nameof(wc));
 
@@ -31,14 +31,14 @@ namespace Rebex.SftpServer.AdminWeb
                     .For<UICustomization>()
                     .UsingFactoryMethod((k) =>
                     {
-                        var uiService = k.Resolve<lnxkl>();
-                        if (!uiService.dlcky) return UICustomization.Default;
-                        return ikety.csnvt();
+                        var uiService = k.Resolve<UICustomizationService>();
+                        if (!uiService.HasCustomization) return UICustomization.Default;
+                        return UICustomizationFile.Load();
                     })
                     .LifestyleTransient(),
                 Component
                     .For<IValidator<WebConfiguration>>()
-                    .ImplementedBy<jrdut>()
+                    .ImplementedBy<WebConfigurationValidator>()
                     .LifestyleTransient(),
                 Component
                     .For<qihmm, wbeek>()
@@ -55,7 +55,7 @@ namespace Rebex.SftpServer.AdminWeb
                     .LifestyleTransient(),
                 Component.For<szzue>()
                     .LifestyleSingleton(),
-                kswaq.vztxu<votzu, wkupr>(
+                RegistrationHelper.UsingForwardedFactory<votzu, wkupr>(
                         Component.For<votzu>(),
                         () => wkupr.yncvt(AppPaths.UsersIndexFilePath, true, false))
                     .LifestyleSingleton()
@@ -64,25 +64,25 @@ namespace Rebex.SftpServer.AdminWeb
                         .Subscribe(_ => k.Resolve<IHubContext<RTAppInfoHub, IRTAppInfoHubClient>>().Clients.All.ConfigurationChanged())),
                 Component
                     .For<ServiceStatusReaderFactory>()
-                    .UsingFactoryMethod<ServiceStatusReaderFactory>(() => name => new yyqbz(name))
+                    .UsingFactoryMethod<ServiceStatusReaderFactory>(() => name => new ServiceStatusReader(name))
                     .LifestyleSingleton()
                     .OnlyNewServices(),
                 Component
                     .For<RTAppInfoSender>()
                     .LifestyleSingleton(),
                 Component
-                    .For<ktvgr>()
-                    .UsingFactoryMethod<ktvgr>((k) => new AllowAllPolicy())
+                    .For<IUserStatePolicy>()
+                    .UsingFactoryMethod<IUserStatePolicy>((k) => new AllowAllPolicy())
                     .OnlyNewServices()
                     .LifestyleTransient()
             );
             return me;
         }
 
-        public static IWindsorContainer dtmub(this IWindsorContainer me)
+        public static IWindsorContainer RegisterBackend(this IWindsorContainer me)
         {
             me.Register(
-                Component.For<lnxkl>().LifestyleSingleton(),
+                Component.For<UICustomizationService>().LifestyleSingleton(),
                 Component.For<ytzzk>().LifestyleSingleton(),
                 Component
                     .For<gxsxu>()
@@ -92,9 +92,9 @@ namespace Rebex.SftpServer.AdminWeb
             return me;
         }
 
-        private class AllowAllPolicy : ktvgr
+        private class AllowAllPolicy : IUserStatePolicy
         {
-            public bool wmnts(eyqqs proposedUserState) => true;
+            public bool IsAllowed(UserState proposedUserState) => true;
         }
     }
 }

@@ -87,8 +87,8 @@ namespace Rebex.SftpServer.AdminWeb
         {
             var container = new WindsorContainer();
             container
-                .iesmt(wc ?? throw new ArgumentNullException(nameof(wc)))
-                .dtmub();
+                .RegisterComponents(wc ?? throw new ArgumentNullException(nameof(wc)))
+                .RegisterBackend();
             return container;
         }
 

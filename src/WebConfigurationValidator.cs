@@ -3,9 +3,9 @@ using Rebex.SftpServer.WebConfig;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public class jrdut : AbstractValidator<WebConfiguration>
+public class WebConfigurationValidator : AbstractValidator<WebConfiguration>
 {
-	public jrdut()
+	public WebConfigurationValidator()
 	{
 		RuleFor(x => x.Bindings).NotEmpty();
 		RuleForEach(x => x.Bindings).ChildRules(binding => binding.RuleFor(x => x.Port).InclusiveBetween(1, 65535));

@@ -2,11 +2,11 @@ using System.ServiceProcess;
 
 namespace Rebex.SftpServer.Service;
 
-public class yyqbz : IServiceStatusReader
+public class ServiceStatusReader : IServiceStatusReader
 {
 	private readonly ServiceController _controller;
 
-	public yyqbz(string name) => _controller = new ServiceController(name);
+	public ServiceStatusReader(string name) => _controller = new ServiceController(name);
 
 	public ServiceStatus GetStatus()
 	{

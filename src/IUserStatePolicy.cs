@@ -1,0 +1,6 @@
+namespace Rebex.SftpServer.AdminWeb;
+
+public interface IUserStatePolicy
+{
+	bool IsAllowed(UserState proposedUserState);
+}

@@ -1,6 +1,0 @@
-namespace Rebex.SftpServer.AdminWeb;
-
-public interface ktvgr
-{
-	bool wmnts(eyqqs proposedUserState);
-}

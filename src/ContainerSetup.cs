@@ -49,18 +49,18 @@ namespace Rebex.SftpServer.AdminWeb
                     .For<gjpxt>()
                     .UsingFactoryMethod((k) =>
                     {
-                        var backendUsers = k.Resolve<gxsxu>();
+                        var backendUsers = k.Resolve<BackendUsers>();
                         return backendUsers.xyfbl != null ? backendUsers.xyfbl.eavne : gjpxt.zjaez;
                     })
                     .LifestyleTransient(),
                 Component.For<szzue>()
                     .LifestyleSingleton(),
-                RegistrationHelper.UsingForwardedFactory<votzu, wkupr>(
-                        Component.For<votzu>(),
-                        () => wkupr.yncvt(AppPaths.UsersIndexFilePath, true, false))
+                RegistrationHelper.UsingForwardedFactory<IUsersStore, UsersFileStore>(
+                        Component.For<IUsersStore>(),
+                        () => UsersFileStore.Open(AppPaths.UsersIndexFilePath, true, false))
                     .LifestyleSingleton()
                     .OnlyNewServices()
-                    .OnCreate((k, v) => ((IObservable<gxsxu>)(wkupr)(object)v)
+                    .OnCreate((k, v) => ((IObservable<BackendUsers>)v)
                         .Subscribe(_ => k.Resolve<IHubContext<RTAppInfoHub, IRTAppInfoHubClient>>().Clients.All.ConfigurationChanged())),
                 Component
                     .For<ServiceStatusReaderFactory>()
@@ -85,8 +85,8 @@ namespace Rebex.SftpServer.AdminWeb
                 Component.For<UICustomizationService>().LifestyleSingleton(),
                 Component.For<ytzzk>().LifestyleSingleton(),
                 Component
-                    .For<gxsxu>()
-                    .UsingFactoryMethod((k) => k.Resolve<votzu>().Users)
+                    .For<BackendUsers>()
+                    .UsingFactoryMethod((k) => k.Resolve<IUsersStore>().Users)
                     .LifestyleTransient()
             );
             return me;

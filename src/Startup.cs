@@ -127,7 +127,7 @@ namespace Rebex.SftpServer.AdminWeb
 
             });
 
-            hailz.luise(app);
+            SignInEndpoints.Map(app);
 
             app.UseSpa(spa =>
             {
@@ -164,7 +164,7 @@ namespace Rebex.SftpServer.AdminWeb
                 }
             });
 
-            app.ApplicationServices.GetService<wkupr>();
+            app.ApplicationServices.GetService<UsersFileStore>();
             app.ApplicationServices.GetService<RTAppInfoSender>();
         }
     }

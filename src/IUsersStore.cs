@@ -2,7 +2,7 @@ using Rebex.BuruSftp.Common.Data;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public interface votzu
+public interface IUsersStore
 {
-	gxsxu Users { get; }
+	BackendUsers Users { get; }
 }

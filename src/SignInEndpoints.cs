@@ -10,16 +10,16 @@ using Rebex.BuruSftp.Common.Data;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public static class hailz
+public static class SignInEndpoints
 {
-	public static void luise(IApplicationBuilder app) => app.UseEndpoints(endpoints =>
+	public static void Map(IApplicationBuilder app) => app.UseEndpoints(endpoints =>
 	{
 		endpoints.MapPost("/login", async (HttpContext context) =>
 		{
 			var form = await context.Request.ReadFormAsync();
 			string name = form["name"].ToString(), password = form["password"].ToString();
 			var hash = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(password)));
-			if (!context.RequestServices.GetRequiredService<gxsxu>().Users.Any(user => user.Name == name
+			if (!context.RequestServices.GetRequiredService<BackendUsers>().Users.Any(user => user.Name == name
 				&& user.Roles.Contains("webadmin") && hash.Equals(user.PasswordHash, StringComparison.OrdinalIgnoreCase)))
 				return Results.Unauthorized();
 

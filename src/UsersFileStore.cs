@@ -4,14 +4,14 @@ using Rebex.BuruSftp.Common.Data;
 
 namespace Rebex.SftpServer.AdminWeb;
 
-public class wkupr : votzu, IObservable<gxsxu>, IDisposable
+public class UsersFileStore : IUsersStore, IObservable<BackendUsers>, IDisposable
 {
-	private readonly Subject<gxsxu> _changes = new();
+	private readonly Subject<BackendUsers> _changes = new();
 	private readonly string _path;
 	private readonly bool _mustExist;
 	private readonly FileSystemWatcher? _watcher;
 
-	private wkupr(string path, bool watch, bool mustExist)
+	private UsersFileStore(string path, bool watch, bool mustExist)
 	{
 		_path = path;
 		_mustExist = mustExist;
@@ -28,15 +28,15 @@ public class wkupr : votzu, IObservable<gxsxu>, IDisposable
 		_watcher.EnableRaisingEvents = true;
 	}
 
-	public gxsxu Users { get; private set; }
+	public BackendUsers Users { get; private set; }
 
-	public static wkupr yncvt(string path, bool watch, bool mustExist) => new(path, watch, mustExist);
+	public static UsersFileStore Open(string path, bool watch, bool mustExist) => new(path, watch, mustExist);
 
-	public IDisposable Subscribe(IObserver<gxsxu> observer) => _changes.Subscribe(observer);
+	public IDisposable Subscribe(IObserver<BackendUsers> observer) => _changes.Subscribe(observer);
 
 	public void Dispose() => _watcher?.Dispose();
 
-	private gxsxu Load() => _mustExist || File.Exists(_path) ? JsonSerializer.Deserialize<gxsxu>(File.ReadAllText(_path))! : new();
+	private BackendUsers Load() => _mustExist || File.Exists(_path) ? JsonSerializer.Deserialize<BackendUsers>(File.ReadAllText(_path))! : new();
 
 	private void OnChanged(object sender, FileSystemEventArgs e)
 	{

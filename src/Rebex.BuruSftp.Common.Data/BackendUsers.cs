@@ -1,6 +1,6 @@
 namespace Rebex.BuruSftp.Common.Data;
 
-public class gxsxu
+public class BackendUsers
 {
 	public List<UserEntry> Users { get; set; } = [];
 

@@ -50,7 +50,7 @@ namespace Rebex.SftpServer.AdminWeb
                     .UsingFactoryMethod((k) =>
                     {
                         var backendUsers = k.Resolve<BackendUsers>();
-                        return backendUsers.xyfbl != null ? backendUsers.xyfbl.eavne : gjpxt.zjaez;
+                        return backendUsers.xyfbl != null ? backendUsers.xyfbl.eavne : gjpxt.Default;
                     })
                     .LifestyleTransient(),
                 Component.For<szzue>()

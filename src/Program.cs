@@ -38,7 +38,7 @@ namespace Rebex.SftpServer.AdminWeb
                 }
 
                 program.Run(verbOptions, loggerManager);
-                return 0;
+                return (int)ExitCode.Success;
             }
             catch (Exception ex)
             {

@@ -2,5 +2,5 @@ namespace Rebex.BuruSftp.Common.Data;
 
 public class gjpxt
 {
-	public static gjpxt zjaez { get; } = new();
+	public static gjpxt Default { get; } = new();
 }
